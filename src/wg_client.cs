@@ -57,7 +57,7 @@ namespace WorldGate
 
             foreach (string i in Directory.GetFiles(wg_path, "*.pw"))
             {
-                start = i.LastIndexOf("\\") + 1;
+                start = i.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                 len = i.Length - start - 3;
 
                 lb_pwlist.Items.Add(i.Substring(start, len));
@@ -381,7 +381,7 @@ namespace WorldGate
         {
             try
             {
-                logfilename = wg_path + "worldgate_" + DateTime.Now.ToShortDateString() + ".log";
+                logfilename = wg_path + "worldgate_" + DateTime.Now.ToShortDateString().Replace('/', '-') + ".log";
                 File.AppendAllText(logfilename, "WorldGate LOG started " + DateTime.Now.ToLongTimeString() + "\r\n");
             }
             catch { logfilename = ""; }
@@ -1102,7 +1102,7 @@ namespace WorldGate
 
         private static bool path_inside(string folder, string path)
         {
-            string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+            string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 

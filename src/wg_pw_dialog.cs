@@ -263,6 +263,7 @@ namespace WorldGate
 				}
 
 				exit_ok = true;
+				Enabled = true; // mono does not close a disabled dialog
 				Close();
 			}
 			catch (Exception ex)
