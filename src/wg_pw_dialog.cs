@@ -260,6 +260,7 @@ namespace WorldGate
 
 					// close connection
 					status("closing web-connection...");
+					resp.Close();
 				}
 
 				exit_ok = true;

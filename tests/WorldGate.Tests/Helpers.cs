@@ -35,7 +35,7 @@ static class H
     }
 
     // once a window whose type name holds `type` is open: act on it
-    public static void When(string type, Action<Form> act)
+    public static Timer When(string type, Action<Form> act)
     {
         Timer t = new Timer();
         t.Interval = 100;
@@ -47,20 +47,22 @@ static class H
             act(f);
         };
         t.Start();
+        return t;
     }
 
     // answers the next message box with that button and returns what it said
     public static Func<string> Answer(string button)
     {
         string said = null;
-        When("MessageBox", f =>
+        Timer t = When("MessageBox", f =>
         {
             said = (string)f.GetType().GetField("msgbox_text", all).GetValue(f);
-            Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Text == button);
-            if (b != null) b.PerformClick(); else f.DialogResult = button == "OK" ? DialogResult.OK : DialogResult.Cancel;
+            Press(f, button);
         });
-        return () => said;
+        return () => { t.Stop(); return said; };
     }
+
+    public static void Press(Form f, string button) { All(f).OfType<Button>().First(x => x.Text == button).PerformClick(); }
 
     static Control[] All(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))).ToArray(); }
 
