@@ -7,7 +7,7 @@ namespace WorldGate
     // reads and writes ini-files ("[section]" and "key=value" lines), keeping every other line as it is
     public class IniFile
     {
-        public string path;
+        string path;
 
         public IniFile(string INIPath)
         {

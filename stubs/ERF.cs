@@ -9,23 +9,23 @@ namespace OEIShared.IO.ERF
 {
     public class ERFHeader
     {
-        public string FileType = "ERF ";
         public bool Has16CharResrefs;    // the file was read as V1.0
-        public uint LanguageCount;
-        public uint LocalizedStringSize;
         public uint FileCount;
-        public uint OffsetToLocalizedString;
         public uint OffsetToKeyList;
-        public uint OffsetToResourceList;
-        public uint BuildYear;
-        public uint BuildDay;
-        public uint DescriptionStrRef;
+        internal string FileType = "ERF ";
+        internal uint LanguageCount;
+        internal uint LocalizedStringSize;
+        internal uint OffsetToLocalizedString;
+        internal uint OffsetToResourceList;
+        internal uint BuildYear;
+        internal uint BuildDay;
+        internal uint DescriptionStrRef;
     }
 
     public class ERFResource
     {
-        public string ResRef = "";
-        public ushort ResType;
+        internal string ResRef = "";
+        internal ushort ResType;
         internal Stream source;          // the archive it is read from, null for a new one
         internal long offset;
         long size;

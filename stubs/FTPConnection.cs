@@ -11,7 +11,6 @@ namespace EnterpriseDT.Net.Ftp
 {
     public class PortRange
     {
-        public ushort LowPort = 1024;
         public ushort HighPort = 5000;
     }
 
