@@ -28,7 +28,7 @@ namespace OEIShared.IO.ERF
         internal ushort ResType;
         internal Stream source;          // the archive it is read from, null for a new one
         internal long offset;
-        long size;
+        internal long size;
         string disk;
         byte[] data;
 
@@ -72,11 +72,6 @@ namespace OEIShared.IO.ERF
                 ResType = ERFFile.TypeOf(Path.GetExtension(value).TrimStart('.'));
                 size = new FileInfo(value).Length;
             }
-        }
-
-        internal void SetSize(long size)
-        {
-            this.size = size;
         }
     }
 
@@ -165,7 +160,7 @@ namespace OEIShared.IO.ERF
             foreach (ERFResource r in Resources)
             {
                 r.offset = br.ReadUInt32();
-                r.SetSize(br.ReadUInt32());
+                r.size = br.ReadUInt32();
             }
         }
 
