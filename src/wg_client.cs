@@ -80,7 +80,7 @@ namespace WorldGate
 
                 if (File.Exists(wg_path + "\\worldgate.jpg"))
                 {
-                    this.BackgroundImage = new Bitmap(wg_path + "\\worldgate.jpg");
+                    this.BackgroundImage = new Bitmap(File.OpenRead(wg_path + "\\worldgate.jpg"));
                     pnl_selectpw.BackgroundImage = this.BackgroundImage;
                 }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -38,6 +40,25 @@ public class MainWindowTests
         p.Kill();
 
         Assert.Equal("; mine\n[settings]\nautomigrate=True\ndonotnag=True\noverride-management=True\noverride-automatic=False\n", ini);
+    }
+
+    [Fact]
+    public void StartShowsWorldgateJpgBehindTheWindow()
+    {
+        string dir = Application.StartupPath + "/worldgate";   // the start reads it beside the running exe, here the test host
+        Directory.CreateDirectory(dir);
+        try
+        {
+            using (Bitmap b = new Bitmap(40, 30)) b.Save(dir + "/worldgate.jpg", ImageFormat.Jpeg);
+            Func<string> said = H.Answer("OK");
+            wg_client w = new wg_client();
+            w.Show();
+            Assert.Null(said());
+            Assert.Equal(new Size(40, 30), w.BackgroundImage.Size);
+            Assert.Same(w.BackgroundImage, H.Get<Panel>(w, "pnl_selectpw").BackgroundImage);
+            w.Close();
+        }
+        finally { Directory.Delete(dir, true); }
     }
 
     [Fact]
