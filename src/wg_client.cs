@@ -513,17 +513,14 @@ namespace WorldGate
                             {
                                 bool migrate = true;
 
-                                if (!wg_auto && !wg_automigrate)
-                                {
-                                    DialogResult result = MessageBox.Show("May i migrate folder '" + j + "' to '" + localpath + "' ?", "versioning system", MessageBoxButtons.YesNoCancel);
+                                DialogResult result = wg_auto || wg_automigrate ? DialogResult.Yes : MessageBox.Show("May i migrate folder '" + j + "' to '" + localpath + "' ?", "versioning system", MessageBoxButtons.YesNoCancel);
 
-                                    if (result == DialogResult.Cancel) {
-                                        migrate = false;
-                                    } else if (result == DialogResult.Yes) {
-                                        log("migrating " + j + " --> " + localpath);
-                                        Directory.Move(j, localpath);
-                                        migrate = false;
-                                    }
+                                if (result == DialogResult.Cancel) {
+                                    migrate = false;
+                                } else if (result == DialogResult.Yes) {
+                                    log("migrating " + j + " --> " + localpath);
+                                    Directory.Move(j, localpath);
+                                    migrate = false;
                                 }
 
                                 if (!migrate)

@@ -101,6 +101,22 @@ public class SyncTests
     }
 
     [Fact]
+    public void VersionedFolderIsMigratedWithAutomigrate()
+    {
+        H.Write(sample + "/nwn2/modules/world#2/module.ifo", "IFO", DateTime.Now);
+        H.Publish(sample, s.Root + "/" + folder);
+        H.Write(game + "/nwn2/modules/world#1/notes.txt", "mine", DateTime.Now);
+        H.Set(c, "wg_auto", false);
+        H.Set(c, "wg_automigrate", true);
+        H.Answer("OK");   // "ready to update ... ?"
+
+        Assert.Equal("done.", Sync(false));
+        Assert.False(Directory.Exists(game + "/nwn2/modules/world#1"));
+        Assert.Equal("mine", File.ReadAllText(game + "/nwn2/modules/world#2/notes.txt"));
+        Assert.Equal("IFO", File.ReadAllText(game + "/nwn2/modules/world#2/module.ifo"));
+    }
+
+    [Fact]
     public void OverrideManagementPutsUserOverrideFilesIntoTheBackup()
     {
         H.Set(c, "wg_override", true);
