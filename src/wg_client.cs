@@ -504,7 +504,7 @@ namespace WorldGate
 
                         string localparent = localpath.Split('#')[0];
 
-                        if (!Directory.Exists(localpath) && Directory.Exists(Path.GetDirectoryName(localparent)))
+                        if (path_allowed(wg_server, i.pf_path, localpath) && !Directory.Exists(localpath) && Directory.Exists(Path.GetDirectoryName(localparent)))
                         {
                             string parentfolder = Path.GetDirectoryName(localparent);
                             string[] candidates = Directory.GetDirectories(parentfolder, Path.GetFileName(localparent) + "#*");
@@ -552,6 +552,9 @@ namespace WorldGate
                     else
                         if (localpath.StartsWith("user"))
                             localpath = wg_server.basefolder_user + i.pf_path.Substring(4);
+
+                    if (!path_allowed(wg_server, i.pf_path, localpath))
+                        continue;
 
                     switch (i.pf_type)
                     {
@@ -791,6 +794,7 @@ namespace WorldGate
                                             if (!wg_auto)
                                                 MessageBox.Show("Downloaded File '" + localpath + ".tmp' seems to be corrupted (MD5 mismatch)!");
                                             File.Delete(localpath + ".tmp");
+                                            failed++;
                                         }
                                     }
                                     else
@@ -798,6 +802,7 @@ namespace WorldGate
                                         if (!wg_auto)
                                             MessageBox.Show("Downloaded File '" + localpath + ".tmp' seems to be corrupted (lenght mismatch)!");
                                         File.Delete(localpath + ".tmp");
+                                        failed++;
                                     }
                                 }
                                 else
@@ -833,8 +838,19 @@ namespace WorldGate
                                 if (!File.Exists(localpath))
                                 {
                                     fs = new FileStream(localpath, FileMode.Create);
-                                    ftp.DownloadToStream(fs, i.pf_path, split(i.pf_filehash + wg_server.xdat, wg_server), i.pf_lengthonserver);
+                                    bool base_ok = ftp.DownloadToStream(fs, i.pf_path, split(i.pf_filehash + wg_server.xdat, wg_server), i.pf_lengthonserver);
                                     fs.Close();
+
+                                    // a broken base file would stay and block every later sync
+                                    if (!base_ok)
+                                    {
+                                        File.Delete(localpath);
+                                        Directory.Delete(localtemp, true);
+                                        failed++;
+
+                                        log("^^^ failed ^^^");
+                                        break;
+                                    }
                                 }
 
                                 // opening up for inspection
@@ -878,7 +894,7 @@ namespace WorldGate
                                         log("--> resource: " + p.pf_path + " (" + p.pf_filehash + wg_server.xdat + ")");
                                         status_step(p.pf_path, ls, 1);
 
-                                        if (p.pf_download)
+                                        if (p.pf_download && path_inside(localtemp, p_name))
                                         {
 
                                             fs = new FileStream(p_name, FileMode.Create);
@@ -1036,7 +1052,8 @@ namespace WorldGate
                                 log("--> " + portrait);
 
                                 FileStream fs2 = new FileStream(localpath, FileMode.Create);
-                                ftp.FtpDownloadStream(fs2, "portraits\\" + portrait);
+                                try { ftp.FtpDownloadStream(fs2, "portraits\\" + portrait); }
+                                catch { fs2.Close(); File.Delete(localpath); failed++; throw; }
                                 fs2.Close();
 
                                 File.SetLastWriteTime(localpath, serverdate);
@@ -1101,6 +1118,19 @@ namespace WorldGate
         {
             string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
+        }
+
+        // a server's path has to stay inside the folder its prefix names, or else inside the pw's override backup
+        private bool path_allowed(pw wg_server, string serverpath, string localpath)
+        {
+            string folder = wg_path + "override\\" + (string)lb_pwlist.SelectedItem;
+
+            if (serverpath.StartsWith("nwn2"))
+                folder = wg_server.basefolder_nwn;
+            else if (serverpath.StartsWith("user"))
+                folder = wg_server.basefolder_user;
+
+            return folder != "" && path_inside(folder, localpath);
         }
 
         private string sized(long value)
@@ -1235,7 +1265,8 @@ namespace WorldGate
             // determine userfolder and build path
             pnl_selectpw.Enabled = false;
 
-            string userfolder = get_selected_userfolder() + "\\override";
+            string userfolder = get_selected_userfolder();
+            if (userfolder != "") userfolder += "\\override";
             if (Directory.Exists(userfolder))
             {
                 if (cbb_override_folders.Text != "")
@@ -1442,7 +1473,8 @@ namespace WorldGate
 
             pnl_selectpw.Enabled = false;
 
-            string userfolder = get_selected_userfolder() + "\\override";
+            string userfolder = get_selected_userfolder();
+            if (userfolder != "") userfolder += "\\override";
             if (userfolder == "" || !Directory.Exists(userfolder))
             {
                 MessageBox.Show("i couldn't determine your NWN user-folder, thus there's nothing to clean...", "just to let you know:");

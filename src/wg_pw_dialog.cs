@@ -35,13 +35,14 @@ namespace WorldGate
 				if ( nl != null )
 				{
 					string lp = nl.GetValue("Location").ToString();
+					nl.Close();
 					if ( Directory.Exists(lp) )
 					{
 						tb_basefolder_nwn.Text = lp;
 						tb_basefolder_user.Text = lp;
 					}
 				}
-				ok = true;
+				ok = nl != null;
 
 			} catch {}
 
@@ -60,6 +61,7 @@ namespace WorldGate
 				if ( nl != null )
 				{
 					string lp = nl.GetValue("Location").ToString();
+					nl.Close();
 					if ( Directory.Exists(lp) ) tb_basefolder_nwn.Text = lp;
 				}
 
@@ -67,7 +69,7 @@ namespace WorldGate
 				string up = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\Neverwinter Nights 2";
 				if ( Directory.Exists(up) ) tb_basefolder_user.Text = up;
 
-				ok = true;
+				ok = nl != null;
 
 			} catch {}
 
@@ -533,6 +535,8 @@ namespace WorldGate
 
 					string tmp = System.IO.Path.GetTempFileName();
 					File.WriteAllText(tmp, r.ReadToEnd());
+					r.Close();
+					resp.Close();
 					ReadIniFile(tmp);
 					File.Delete(tmp);
 

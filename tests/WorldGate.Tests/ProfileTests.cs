@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using WorldGate;
 using Xunit;
 
@@ -106,6 +107,21 @@ public class ProfileTests
         Assert.False(d.EditPW(s.Profile(folder, true, game), new ComboBox()));
         Assert.Equal(new[] { false, false, false }, locked);
         Assert.Equal(new[] { true, true, true }, unlocked);
+    }
+
+    [Fact]
+    public void OnlyTheOlderGameInstalledGivesNwn1ModeAndItsFolder()
+    {
+        RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\BioWare\NWN\Neverwinter");
+        k.SetValue("Location", game + "/nwn2");
+        k.Close();
+        try
+        {
+            wg_pw_dialog old = new wg_pw_dialog();
+            Assert.True(H.Get<CheckBox>(old, "cb_nwn1mode").Checked);
+            Assert.Equal(game + "/nwn2", H.Get<TextBox>(old, "tb_basefolder_nwn").Text);
+        }
+        finally { Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\BioWare\NWN\Neverwinter"); }
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using WorldGate;
@@ -30,6 +31,29 @@ public class SyncTests
     }
 
     string Log() { return File.ReadAllText(Directory.GetFiles(wg, "worldgate_*.log").Single()); }
+
+    // the published pw information, read and written as a server could change it
+    pw Pwi()
+    {
+        MemoryStream ms = new MemoryStream();
+        using (GZipStream gz = new GZipStream(File.OpenRead(s.Root + "/" + folder + "/pw.pwi"), CompressionMode.Decompress)) gz.CopyTo(ms);
+        pw p = new pw();
+        p.FromStream(new MemoryStream(ms.ToArray()));
+        return p;
+    }
+
+    void Pwi(pw p)
+    {
+        using (BinaryWriter w = new BinaryWriter(new GZipStream(File.Create(s.Root + "/" + folder + "/pw.pwi"), CompressionMode.Compress)))
+        {
+            w.Write(p.admin_ftpmode); w.Write(p.split_after); w.Write(p.files.Count);
+            foreach (pwfile f in p.files)
+            { w.Write(f.pf_type); w.Write(f.pf_path); w.Write(f.pf_filelength); w.Write(f.pf_lengthonserver); w.Write(f.pf_filedate.ToFileTime()); w.Write(f.pf_filehash); }
+        }
+    }
+
+    // the data file that holds the content of that hash
+    string Data(string hash) { return s.Root + "/" + folder + "/" + hash.Substring(0, 2) + "/" + hash.Substring(2) + ".dat"; }
 
     void Republish(string file, string text)
     {
@@ -78,10 +102,48 @@ public class SyncTests
         Sync(false);
         Republish("/nwn2/readme.txt", "hello again");
         string hash = c.MD5(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("hello again")));
-        File.WriteAllText(s.Root + "/" + folder + "/" + hash.Substring(0, 2) + "/" + hash.Substring(2) + ".dat", "not gzip at all");
+        File.WriteAllText(Data(hash), "not gzip at all");
 
         Assert.Equal("1 files not transfered!", Sync(false));
         Assert.Equal("hello world", File.ReadAllText(game + "/nwn2/readme.txt"));
+
+        using (GZipStream gz = new GZipStream(File.Create(Data(hash)), CompressionMode.Compress))
+            gz.Write(System.Text.Encoding.ASCII.GetBytes("hello there"), 0, 11);   // same length, other MD5
+        Assert.Equal("1 files not transfered!", Sync(false));
+        Assert.Equal("hello world", File.ReadAllText(game + "/nwn2/readme.txt"));
+    }
+
+    [Fact]
+    public void FailedErfBaseIsCountedRemovedAndFetchedNextTime()
+    {
+        string data = Data(Pwi().files.Single(f => f.pf_path == "nwn2\\hak\\test.hak").pf_filehash);
+        byte[] good = File.ReadAllBytes(data);
+        File.WriteAllText(data, "not gzip at all");
+
+        Assert.Equal("1 files not transfered!", Sync(false));
+        Assert.False(File.Exists(game + "/nwn2/hak/test.hak"));
+        Assert.Equal("hello world", File.ReadAllText(game + "/nwn2/readme.txt"));
+
+        File.WriteAllBytes(data, good);
+        Assert.Equal("done.", Sync(false));
+        Assert.Equal(new[] { "script_with_a_long_name.2009=void main(){}", "table.2017=2DA V2.0" }, H.Resources(game + "/nwn2/hak/test.hak"));
+    }
+
+    [Fact]
+    public void ServerPathsStayInsideTheirFolders()
+    {
+        pw p = Pwi();
+        pwfile readme = p.files.Single(f => f.pf_path == "nwn2\\readme.txt");
+        foreach (var e in new[] { Tuple.Create(1, "nwn2\\..\\up.txt"), Tuple.Create(1, game + "\\absolute.txt"), Tuple.Create(3, "nwn2\\hak\\test.hak\\../../../resource.txt"), Tuple.Create(10, "nwn2\\..\\moved#2") })
+            p.files.Add(new pwfile { pf_type = e.Item1, pf_path = e.Item2, pf_filelength = readme.pf_filelength, pf_filedate = readme.pf_filedate, pf_filehash = readme.pf_filehash });
+        Pwi(p);
+        Directory.CreateDirectory(game + "/moved#1");
+
+        Assert.Equal("done.", Sync(false));
+        Assert.Equal("hello world", File.ReadAllText(game + "/nwn2/readme.txt"));
+        Assert.Equal(new[] { "script_with_a_long_name.2009=void main(){}", "table.2017=2DA V2.0" }, H.Resources(game + "/nwn2/hak/test.hak"));
+        Assert.Empty(Directory.GetFiles(game));
+        Assert.Equal(new[] { "moved#1", "nwn2", "user" }, Directory.GetDirectories(game).Select(Path.GetFileName).OrderBy(x => x));
     }
 
     [Fact]
