@@ -31,7 +31,7 @@ namespace WorldGate
             this.bn_override_fetch = new System.Windows.Forms.Button();
             this.cb_override_management = new System.Windows.Forms.CheckBox();
             this.btn_pwedit = new System.Windows.Forms.Button();
-            this.btn_sync_and_connect = new System.Windows.Forms.Button();
+            this.btn_about = new System.Windows.Forms.Button();
             this.ss_status = new System.Windows.Forms.StatusStrip();
             this.ss_status_text = new System.Windows.Forms.ToolStripStatusLabel();
             this.ss_status_bytes = new System.Windows.Forms.ToolStripStatusLabel();
@@ -119,7 +119,7 @@ namespace WorldGate
             this.pnl_selectpw.Controls.Add(this.btn_pwremove);
             this.pnl_selectpw.Controls.Add(this.btn_pwedit);
             this.pnl_selectpw.Controls.Add(this.btn_pwnew);
-            this.pnl_selectpw.Controls.Add(this.btn_sync_and_connect);
+            this.pnl_selectpw.Controls.Add(this.btn_about);
             this.pnl_selectpw.Controls.Add(this.btn_pwsync);
             this.pnl_selectpw.Controls.Add(this.lb_pwlist);
             this.pnl_selectpw.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -153,7 +153,7 @@ namespace WorldGate
             this.cb_override_automation.TabIndex = 10;
             this.cb_override_automation.Text = "auto-fetch after download";
             this.cb_override_automation.UseVisualStyleBackColor = true;
-            this.cb_override_automation.CheckedChanged += new System.EventHandler(this.cd_override_automation_CheckedChanged);
+            this.cb_override_automation.CheckedChanged += new System.EventHandler(this.cb_override_automation_CheckedChanged);
             // 
             // cbb_override_folders
             // 
@@ -219,17 +219,17 @@ namespace WorldGate
             this.btn_pwedit.UseVisualStyleBackColor = false;
             this.btn_pwedit.Click += new System.EventHandler(this.btn_pwedit_Click);
             // 
-            // btn_sync_and_connect
+            // btn_about
             // 
-            this.btn_sync_and_connect.BackColor = System.Drawing.Color.FromArgb(255, 255, 192);
-            this.btn_sync_and_connect.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btn_sync_and_connect.Location = new System.Drawing.Point(203, 25);
-            this.btn_sync_and_connect.Name = "btn_sync_and_connect";
-            this.btn_sync_and_connect.Size = new System.Drawing.Size(115, 22);
-            this.btn_sync_and_connect.TabIndex = 2;
-            this.btn_sync_and_connect.Text = "about worldgate";
-            this.btn_sync_and_connect.UseVisualStyleBackColor = false;
-            this.btn_sync_and_connect.Click += new System.EventHandler(this.btn_sync_and_connect_Click);
+            this.btn_about.BackColor = System.Drawing.Color.FromArgb(255, 255, 192);
+            this.btn_about.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btn_about.Location = new System.Drawing.Point(203, 25);
+            this.btn_about.Name = "btn_about";
+            this.btn_about.Size = new System.Drawing.Size(115, 22);
+            this.btn_about.TabIndex = 2;
+            this.btn_about.Text = "about worldgate";
+            this.btn_about.UseVisualStyleBackColor = false;
+            this.btn_about.Click += new System.EventHandler(this.btn_about_Click);
             // 
             // ss_status
             // 
@@ -394,7 +394,7 @@ namespace WorldGate
             this.MinimizeBox = false;
             this.Name = "wg_client";
             this.Text = "Braravia's WorldGate Client";
-            this.Load += new System.EventHandler(this.wg_dialog_Load);
+            this.Load += new System.EventHandler(this.wg_client_Load);
             this.pnl_selectpw.ResumeLayout(false);
             this.pnl_selectpw.PerformLayout();
             this.ss_status.ResumeLayout(false);
@@ -426,7 +426,7 @@ namespace WorldGate
         private System.Windows.Forms.Label lbl_as;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.Label label8;
-        private System.Windows.Forms.Button btn_sync_and_connect;
+        private System.Windows.Forms.Button btn_about;
         private System.Windows.Forms.CheckBox cb_override_management;
         private System.Windows.Forms.Button bn_override_fetch;
         private System.Windows.Forms.Button bn_override_store;

@@ -67,7 +67,7 @@ namespace WorldGate
         }
 
         #region startup stuff
-        private void wg_dialog_Load(object sender, EventArgs e)
+        private void wg_client_Load(object sender, EventArgs e)
         {
             wg_path = Application.StartupPath + "\\" + wg_const_path;
             this.Text = wg_name + " (" + Application.ProductVersion + ")";
@@ -887,7 +887,7 @@ namespace WorldGate
 
                                     if (p.pf_type == 3 && p.pf_path.StartsWith(i.pf_path))
                                     {
-                                        bool instamat = false; // success on the fly!
+                                        bool resource_ok = false; // success on the fly!
                                         string p_file = p.pf_path.Substring(p.pf_path.LastIndexOf("\\") + 1);
                                         string p_name = localtemp + "\\" + p_file;
 
@@ -915,7 +915,7 @@ namespace WorldGate
                                                     }
                                                     else
                                                     {
-                                                        instamat = true;
+                                                        resource_ok = true;
                                                     }
                                                 }
                                             }
@@ -923,7 +923,7 @@ namespace WorldGate
                                             fs.Close();
 
                                             // === integrating new file ===
-                                            if (instamat)
+                                            if (resource_ok)
                                             {
                                                 ERFResource er = new ERFResource();
                                                 er.DiskFilename = p_name;
@@ -1166,7 +1166,7 @@ namespace WorldGate
         #endregion
 
         #region new "about" button
-        private void btn_sync_and_connect_Click(object sender, EventArgs e)
+        private void btn_about_Click(object sender, EventArgs e)
         {
             about dialog = new about();
             dialog.ShowDialog();
@@ -1193,7 +1193,7 @@ namespace WorldGate
             }
         }
 
-        private void cd_override_automation_CheckedChanged(object sender, EventArgs e)
+        private void cb_override_automation_CheckedChanged(object sender, EventArgs e)
         {
             if (cb_override_automation.Checked)
             {

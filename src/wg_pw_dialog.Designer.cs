@@ -41,7 +41,7 @@ namespace WorldGate {
             this.btn_cancel = new System.Windows.Forms.Button();
             this.label6 = new System.Windows.Forms.Label();
             this.tb_basefolder_nwn = new System.Windows.Forms.TextBox();
-            this.btn_chose_basefolder_server = new System.Windows.Forms.Button();
+            this.btn_chose_basefolder_nwn = new System.Windows.Forms.Button();
             this.fbd_basefolder = new System.Windows.Forms.FolderBrowserDialog();
             this.btn_chose_basefolder_user = new System.Windows.Forms.Button();
             this.label7 = new System.Windows.Forms.Label();
@@ -204,18 +204,18 @@ namespace WorldGate {
             this.tb_basefolder_nwn.TabIndex = 2;
             this.tb_basefolder_nwn.TextChanged += new System.EventHandler(this.tb_basefolder_nwn_TextChanged);
             // 
-            // btn_chose_basefolder_server
+            // btn_chose_basefolder_nwn
             // 
-            this.btn_chose_basefolder_server.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
-            this.btn_chose_basefolder_server.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.btn_chose_basefolder_server.Location = new System.Drawing.Point(335, 25);
-            this.btn_chose_basefolder_server.Name = "btn_chose_basefolder_server";
-            this.btn_chose_basefolder_server.Size = new System.Drawing.Size(41, 14);
-            this.btn_chose_basefolder_server.TabIndex = 3;
-            this.btn_chose_basefolder_server.Text = "°°°";
-            this.btn_chose_basefolder_server.TextAlign = System.Drawing.ContentAlignment.TopCenter;
-            this.btn_chose_basefolder_server.UseVisualStyleBackColor = false;
-            this.btn_chose_basefolder_server.Click += new System.EventHandler(this.btn_chose_basefolder_Click);
+            this.btn_chose_basefolder_nwn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.btn_chose_basefolder_nwn.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.btn_chose_basefolder_nwn.Location = new System.Drawing.Point(335, 25);
+            this.btn_chose_basefolder_nwn.Name = "btn_chose_basefolder_nwn";
+            this.btn_chose_basefolder_nwn.Size = new System.Drawing.Size(41, 14);
+            this.btn_chose_basefolder_nwn.TabIndex = 3;
+            this.btn_chose_basefolder_nwn.Text = "°°°";
+            this.btn_chose_basefolder_nwn.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.btn_chose_basefolder_nwn.UseVisualStyleBackColor = false;
+            this.btn_chose_basefolder_nwn.Click += new System.EventHandler(this.btn_chose_basefolder_nwn_Click);
             // 
             // fbd_basefolder
             // 
@@ -579,7 +579,7 @@ namespace WorldGate {
             this.Controls.Add(this.btn_chose_basefolder_user);
             this.Controls.Add(this.label7);
             this.Controls.Add(this.tb_basefolder_user);
-            this.Controls.Add(this.btn_chose_basefolder_server);
+            this.Controls.Add(this.btn_chose_basefolder_nwn);
             this.Controls.Add(this.label6);
             this.Controls.Add(this.tb_basefolder_nwn);
             this.Controls.Add(this.btn_fromurl);
@@ -621,7 +621,7 @@ namespace WorldGate {
         private System.Windows.Forms.Button btn_cancel;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TextBox tb_basefolder_nwn;
-        private System.Windows.Forms.Button btn_chose_basefolder_server;
+        private System.Windows.Forms.Button btn_chose_basefolder_nwn;
         private System.Windows.Forms.FolderBrowserDialog fbd_basefolder;
         private System.Windows.Forms.Button btn_chose_basefolder_user;
         private System.Windows.Forms.Label label7;

@@ -389,7 +389,7 @@ namespace WorldGate
 		}
 		
 		// chose basefolhder
-		private void btn_chose_basefolder_Click(object sender, EventArgs e)
+		private void btn_chose_basefolder_nwn_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -441,7 +441,7 @@ namespace WorldGate
 			} else {
 				tb_basefolder_user.Enabled = true;
 				btn_chose_basefolder_user.Enabled = true;
-				btn_chose_basefolder_user.BackColor = btn_chose_basefolder_server.BackColor;
+				btn_chose_basefolder_user.BackColor = btn_chose_basefolder_nwn.BackColor;
 			}
 
 			tb_basefolder_user_TextChanged(sender, e);

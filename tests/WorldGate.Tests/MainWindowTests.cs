@@ -83,7 +83,7 @@ public class MainWindowTests
     {
         string shown = null;
         H.When("about", f => { shown = string.Join(" ", f.Controls.Cast<Control>().Select(x => x.Text)); f.Close(); });
-        H.Click(c, "btn_sync_and_connect_Click");
+        H.Click(c, "btn_about_Click");
         Assert.Contains("version " + typeof(wg_client).Assembly.GetName().Version.ToString(3), shown);
     }
 

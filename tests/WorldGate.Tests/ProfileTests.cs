@@ -217,7 +217,7 @@ public class ProfileTests
     {
         H.Get<FolderBrowserDialog>(d, "fbd_basefolder").SelectedPath = game + "/nwn2";
         H.When("DialogForm", f => H.Press(f, "OK"));
-        H.Click(d, "btn_chose_basefolder_Click");
+        H.Click(d, "btn_chose_basefolder_nwn_Click");
         Assert.Equal(game + "/nwn2", H.Get<TextBox>(d, "tb_basefolder_nwn").Text);
     }
 
