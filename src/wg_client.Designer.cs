@@ -145,7 +145,7 @@ namespace WorldGate
             // cb_override_automation
             // 
             this.cb_override_automation.AutoSize = true;
-            this.cb_override_automation.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cb_override_automation.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.cb_override_automation.ForeColor = System.Drawing.Color.White;
             this.cb_override_automation.Location = new System.Drawing.Point(203, 56);
             this.cb_override_automation.Name = "cb_override_automation";
@@ -197,7 +197,7 @@ namespace WorldGate
             // cb_override_management
             // 
             this.cb_override_management.AutoSize = true;
-            this.cb_override_management.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cb_override_management.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.cb_override_management.ForeColor = System.Drawing.Color.White;
             this.cb_override_management.Location = new System.Drawing.Point(4, 28);
             this.cb_override_management.Name = "cb_override_management";

@@ -209,19 +209,15 @@ namespace WorldGate
                 ss_status_progress.Value = ss_status_progress.Maximum;
 
 
-            System.Windows.Forms.Application.DoEvents();
+            Application.DoEvents();
         }
         #endregion
 
         #region some other helpers
         public string MD5(Stream s)
         {
-            Byte[] Object;
-            MD5 MD5Object = new MD5CryptoServiceProvider();
-            Object = MD5Object.ComputeHash(s);
-
-            string result = BitConverter.ToString(Object);
-            return result.Replace("-", string.Empty);
+            byte[] hash = new MD5CryptoServiceProvider().ComputeHash(s);
+            return BitConverter.ToString(hash).Replace("-", string.Empty);
         }
 
         public string MD5(string FileName)
@@ -237,10 +233,9 @@ namespace WorldGate
             return "";
         }
 
-        public string MD5(OEIShared.IO.ERF.ERFResource r)
+        public string MD5(ERFResource r)
         {
-            Stream stream = new MemoryStream(r.Data);
-            return MD5(stream);
+            return MD5(new MemoryStream(r.Data));
         }
 
         private void btn_pwremove_Click(object sender, EventArgs e)
@@ -248,8 +243,8 @@ namespace WorldGate
             if (File.Exists(wg_path + lb_pwlist.SelectedItem + ".pw"))
             {
                 // === delete override if there is one ===
-                if (Directory.Exists(wg_path + "\\override\\" + (string)lb_pwlist.SelectedItem))
-                    Directory.Delete(wg_path + "\\override\\" + (string)lb_pwlist.SelectedItem, true);
+                if (Directory.Exists(wg_path + "\\override\\" + lb_pwlist.SelectedItem))
+                    Directory.Delete(wg_path + "\\override\\" + lb_pwlist.SelectedItem, true);
 
                 File.Delete(wg_path + lb_pwlist.SelectedItem + ".pw");
                 wg_populate_pw_list();
@@ -345,7 +340,7 @@ namespace WorldGate
             {
                 DateTime now = DateTime.Now;
 
-                if (now.Ticks > last_addition + 10000000) {
+                if (now.Ticks > last_addition + TimeSpan.TicksPerSecond) {
                     time_buf.Add(time_dl);
                     count_buf.Add(count_dl);
 
@@ -357,7 +352,7 @@ namespace WorldGate
                     lbl_tf.Text = sized(count_dl);
 
                     if (time_dl - time_buf[0] > 0)
-                        lbl_as.Text = sized(((count_dl - count_buf[0]) * 10000000 / (time_dl - time_buf[0]))) + "/s";
+                        lbl_as.Text = sized(((count_dl - count_buf[0]) * TimeSpan.TicksPerSecond / (time_dl - time_buf[0]))) + "/s";
 
                     Application.DoEvents();
                 }
@@ -373,7 +368,7 @@ namespace WorldGate
 
                 lbl_up.Text = sized(count_uc);
                 if (time_uc > 0)
-                    lbl_es.Text = sized(((count_uc * 10000000) / time_uc)) + "/s";
+                    lbl_es.Text = sized(((count_uc * TimeSpan.TicksPerSecond) / time_uc)) + "/s";
             }
         }
 
@@ -538,7 +533,7 @@ namespace WorldGate
 
                         // adjust localpath for user-override (nwn2-override will ALWAYS be ignored)
                         if (localpath.StartsWith("user\\override\\")) //                           this handles type 0 folder, and files
-                            i.pf_path = wg_path + "override\\" + (string)lb_pwlist.SelectedItem + "\\" + i.pf_path.Substring(14);
+                            i.pf_path = wg_path + "override\\" + lb_pwlist.SelectedItem + "\\" + i.pf_path.Substring(14);
                     }
 
                 // --------------- check all files and calculate the download size usw. ---------------
@@ -984,7 +979,7 @@ namespace WorldGate
 
                                     // file has not failed
                                     if (countbefore == failed)
-                                        File.SetLastWriteTime(localpath, (DateTime)(i.pf_filedate));
+                                        File.SetLastWriteTime(localpath, i.pf_filedate);
                                 }
 
                                 if (Directory.Exists(localtemp))
@@ -1077,7 +1072,7 @@ namespace WorldGate
                 {
                     // create sourcepath
                     string sourcepath = wg_server.basefolder_user + "\\override";
-                    string targetpath = wg_path + "override\\" + (string)lb_pwlist.SelectedItem;
+                    string targetpath = wg_path + "override\\" + lb_pwlist.SelectedItem;
 
                     fetch_override(targetpath, sourcepath);
                 }
@@ -1123,7 +1118,7 @@ namespace WorldGate
         // a server's path has to stay inside the folder its prefix names, or else inside the pw's override backup
         private bool path_allowed(pw wg_server, string serverpath, string localpath)
         {
-            string folder = wg_path + "override\\" + (string)lb_pwlist.SelectedItem;
+            string folder = wg_path + "override\\" + lb_pwlist.SelectedItem;
 
             if (serverpath.StartsWith("nwn2"))
                 folder = wg_server.basefolder_nwn;
@@ -1320,7 +1315,7 @@ namespace WorldGate
                 if (cbb_override_folders.SelectedItem != null)
                 {
                     // set soruce
-                    string backupfolder = wg_path + "override\\" + (string)cbb_override_folders.SelectedItem;
+                    string backupfolder = wg_path + "override\\" + cbb_override_folders.SelectedItem;
 
                     if (Directory.Exists(backupfolder))
                     {
@@ -1375,7 +1370,7 @@ namespace WorldGate
             {
                 ss_status_text.Text = "fetching override...";
                 ss_status_progress.Value = 0;
-                ss_status_progress.Maximum = (int)Directory.GetFiles(of, "*", SearchOption.AllDirectories).Length;
+                ss_status_progress.Maximum = Directory.GetFiles(of, "*", SearchOption.AllDirectories).Length;
 
                 CopyFolder(of, uf);
 
@@ -1419,7 +1414,7 @@ namespace WorldGate
             {
                 ss_status_text.Text = "storing override...";
                 ss_status_progress.Value = 0;
-                ss_status_progress.Maximum = (int)Directory.GetFiles(uf, "*", SearchOption.AllDirectories).Length;
+                ss_status_progress.Maximum = Directory.GetFiles(uf, "*", SearchOption.AllDirectories).Length;
 
                 CopyFolder(uf, of);
 
@@ -1482,7 +1477,7 @@ namespace WorldGate
                 return;
             }
 
-            long count = (int)Directory.GetFiles(userfolder, "*", SearchOption.AllDirectories).Length;
+            long count = Directory.GetFiles(userfolder, "*", SearchOption.AllDirectories).Length;
             if (count == 0)
             {
                 MessageBox.Show("your override folder '" + userfolder + "' is already empty!", "oi, what's this?");
@@ -1512,7 +1507,7 @@ namespace WorldGate
             if (cbb_override_folders.SelectedItem != null)
             {
                 // set soruce
-                string backupfolder = wg_path + "override\\" + (string)cbb_override_folders.SelectedItem;
+                string backupfolder = wg_path + "override\\" + cbb_override_folders.SelectedItem;
 
                 if (Directory.Exists(backupfolder))
                 {

@@ -79,7 +79,7 @@ namespace WorldGate {
             // 
             // tb_pwname
             // 
-            this.tb_pwname.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_pwname.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_pwname.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_pwname.Location = new System.Drawing.Point(98, 5);
             this.tb_pwname.MaxLength = 64;
@@ -108,7 +108,7 @@ namespace WorldGate {
             // 
             // tb_client_host
             // 
-            this.tb_client_host.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_client_host.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_client_host.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_client_host.Location = new System.Drawing.Point(98, 109);
             this.tb_client_host.MaxLength = 128;
@@ -149,7 +149,7 @@ namespace WorldGate {
             // 
             // tb_client_pass
             // 
-            this.tb_client_pass.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_client_pass.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_client_pass.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_client_pass.Location = new System.Drawing.Point(194, 143);
             this.tb_client_pass.MaxLength = 256;
@@ -160,7 +160,7 @@ namespace WorldGate {
             // 
             // btn_ok
             // 
-            this.btn_ok.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.btn_ok.BackColor = System.Drawing.Color.FromArgb(192, 255, 192);
             this.btn_ok.Enabled = false;
             this.btn_ok.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_ok.Location = new System.Drawing.Point(289, 235);
@@ -173,7 +173,7 @@ namespace WorldGate {
             // 
             // btn_cancel
             // 
-            this.btn_cancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.btn_cancel.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.btn_cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btn_cancel.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_cancel.Location = new System.Drawing.Point(194, 235);
@@ -195,7 +195,7 @@ namespace WorldGate {
             // 
             // tb_basefolder_nwn
             // 
-            this.tb_basefolder_nwn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_basefolder_nwn.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_basefolder_nwn.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_basefolder_nwn.Location = new System.Drawing.Point(98, 25);
             this.tb_basefolder_nwn.MaxLength = 256;
@@ -206,7 +206,7 @@ namespace WorldGate {
             // 
             // btn_chose_basefolder_nwn
             // 
-            this.btn_chose_basefolder_nwn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.btn_chose_basefolder_nwn.BackColor = System.Drawing.Color.FromArgb(192, 192, 255);
             this.btn_chose_basefolder_nwn.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_chose_basefolder_nwn.Location = new System.Drawing.Point(335, 25);
             this.btn_chose_basefolder_nwn.Name = "btn_chose_basefolder_nwn";
@@ -223,7 +223,7 @@ namespace WorldGate {
             // 
             // btn_chose_basefolder_user
             // 
-            this.btn_chose_basefolder_user.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.btn_chose_basefolder_user.BackColor = System.Drawing.Color.FromArgb(192, 192, 255);
             this.btn_chose_basefolder_user.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_chose_basefolder_user.Location = new System.Drawing.Point(335, 44);
             this.btn_chose_basefolder_user.Name = "btn_chose_basefolder_user";
@@ -245,7 +245,7 @@ namespace WorldGate {
             // 
             // tb_basefolder_user
             // 
-            this.tb_basefolder_user.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_basefolder_user.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_basefolder_user.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_basefolder_user.Location = new System.Drawing.Point(98, 44);
             this.tb_basefolder_user.MaxLength = 256;
@@ -256,7 +256,7 @@ namespace WorldGate {
             // 
             // tb_client_acc
             // 
-            this.tb_client_acc.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_client_acc.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_client_acc.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_client_acc.Location = new System.Drawing.Point(98, 143);
             this.tb_client_acc.MaxLength = 256;
@@ -304,16 +304,16 @@ namespace WorldGate {
             // 
             // ftp
             // 
-            portRange1.HighPort = ((ushort)(5000));
+            portRange1.HighPort = 5000;
             this.ftp.ActivePortRange = portRange1;
             this.ftp.FilePathEncoding = ((System.Text.Encoding)(resources.GetObject("ftp.FilePathEncoding")));
             this.ftp.ParsingCulture = new System.Globalization.CultureInfo("");
             this.ftp.PublicIPAddress = "192.168.1.20";
-            this.ftp.TransferNotifyInterval = ((long)(4096));
+            this.ftp.TransferNotifyInterval = 4096;
             // 
             // btn_fromurl
             // 
-            this.btn_fromurl.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.btn_fromurl.BackColor = System.Drawing.Color.FromArgb(192, 255, 255);
             this.btn_fromurl.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_fromurl.Location = new System.Drawing.Point(4, 235);
             this.btn_fromurl.Name = "btn_fromurl";
@@ -325,7 +325,7 @@ namespace WorldGate {
             // 
             // btn_fromfile
             // 
-            this.btn_fromfile.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.btn_fromfile.BackColor = System.Drawing.Color.FromArgb(192, 192, 255);
             this.btn_fromfile.Enabled = false;
             this.btn_fromfile.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btn_fromfile.Location = new System.Drawing.Point(98, 235);
@@ -443,7 +443,7 @@ namespace WorldGate {
             // 
             // tb_pwlabel
             // 
-            this.tb_pwlabel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(192)))), ((int)(((byte)(192)))));
+            this.tb_pwlabel.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
             this.tb_pwlabel.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.tb_pwlabel.Location = new System.Drawing.Point(335, 5);
             this.tb_pwlabel.MaxLength = 16;
@@ -456,7 +456,7 @@ namespace WorldGate {
             // lb_override
             // 
             this.lb_override.AutoSize = true;
-            this.lb_override.Font = new System.Drawing.Font("Symbol", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(2)));
+            this.lb_override.Font = new System.Drawing.Font("Symbol", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 2);
             this.lb_override.Location = new System.Drawing.Point(364, 67);
             this.lb_override.Name = "lb_override";
             this.lb_override.Size = new System.Drawing.Size(11, 13);
@@ -542,7 +542,7 @@ namespace WorldGate {
             // label14
             // 
             this.label14.AutoSize = true;
-            this.label14.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label14.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
             this.label14.Location = new System.Drawing.Point(96, 168);
             this.label14.Name = "label14";
             this.label14.Size = new System.Drawing.Size(276, 13);
@@ -553,7 +553,7 @@ namespace WorldGate {
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.BackColor = System.Drawing.Color.FromArgb(255, 255, 192);
             this.ClientSize = new System.Drawing.Size(381, 275);
             this.ControlBox = false;
             this.Controls.Add(this.label25);

@@ -66,7 +66,7 @@ namespace WorldGate
 				}
 
 				// get my documents folder
-				string up = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\Neverwinter Nights 2";
+				string up = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Neverwinter Nights 2";
 				if ( Directory.Exists(up) ) tb_basefolder_user.Text = up;
 
 				ok = nl != null;
@@ -257,8 +257,8 @@ namespace WorldGate
 
 					whatsgoingon = "cannot connect to web-server: ";
 					status("connecting to web-server...");
-					HttpWebRequest req = (HttpWebRequest) System.Net.WebRequest.Create(url);
-					HttpWebResponse resp = (HttpWebResponse) req.GetResponse();
+					WebRequest req = WebRequest.Create(url);
+					WebResponse resp = req.GetResponse();
 
 					// close connection
 					status("closing web-connection...");
@@ -358,7 +358,7 @@ namespace WorldGate
 			if ( flag_client_ftpmode ) {
 				UInt16 p;
 				UInt16.TryParse(tb_client_port.Text, out p);
-				if ( (int) p < 20 ) {
+				if ( p < 20 ) {
 					tb_client_port.BackColor = btn_cancel.BackColor;
 					if ( flag_client_ftpmode ) status("enter your ftp-port (usually 21)"); else status("enter your http-port (usually 80)");
 					flag_client_port = false;
@@ -527,13 +527,12 @@ namespace WorldGate
 				// try to download
 				try
 				{
-					HttpWebRequest req = (HttpWebRequest) System.Net.WebRequest.Create(url);
+					WebRequest req = WebRequest.Create(url);
 					WebResponse resp = req.GetResponse();
 
-					Stream s = resp.GetResponseStream();
-					StreamReader r = new StreamReader(s);
+					StreamReader r = new StreamReader(resp.GetResponseStream());
 
-					string tmp = System.IO.Path.GetTempFileName();
+					string tmp = Path.GetTempFileName();
 					File.WriteAllText(tmp, r.ReadToEnd());
 					r.Close();
 					resp.Close();
